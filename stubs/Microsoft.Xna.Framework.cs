@@ -186,10 +186,11 @@ namespace Microsoft.Xna.Framework.Graphics
     public static class GraphicsDeviceExtensions
     {
         /// <summary>
-        /// Lets XNA draw on the device that Silverlight shares; here there is nothing to share.
+        /// Hands the screen between Silverlight and XNA, so what XNA drew before is gone.
         /// </summary>
         public static void SetSharingMode(this GraphicsDevice device, bool enabled)
         {
+            device.Drawn.Clear();
         }
     }
 
