@@ -62,9 +62,10 @@ namespace MobileGame.Example
             {
                 foreach (UIElement element in line)
                 {
-                    if (element is Button && Caption(element) == "[" + caption + "]")
+                    Button button = element as Button;
+                    if (button != null && caption.Equals(button.Content))
                     {
-                        ((Button)element).Tap();
+                        button.Tap();
                         for (int i = 0; i < FramesPerTap; i++)
                         {
                             GameTimer.RunFrame();
