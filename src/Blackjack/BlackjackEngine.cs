@@ -373,7 +373,7 @@ namespace MobileGame.Blackjack
                 }
                 else if (dealerTotalScore > 21 && players[i].TotalScore > 21)
                 {
-                    winState = WinState.Tied;
+                    players[i].Pay();
                 }
                 else if (dealerTotalScore <= 21 && players[i].TotalScore <= 21)
                 {

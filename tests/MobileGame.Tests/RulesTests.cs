@@ -169,6 +169,33 @@ namespace MobileGame.Tests
         }
 
         [Fact]
+        public void ABustLosesEvenWhenTheDealerBusts()
+        {
+            engine.Bet(0, 1);
+            for (int round = 0; round < 100; round++)
+            {
+                string credits = engine.GetCredits(0);
+                engine.Ready(0);
+                engine.Update();
+                engine.Update();
+                // Hits past any hand's bust; once the turn has ended they add nothing.
+                for (int hit = 0; hit < 12; hit++)
+                {
+                    engine.Hit(0);
+                }
+                engine.Update();
+                engine.Update();
+                if (int.Parse(engine.GetScore(0)) > 21)
+                {
+                    Assert.Equal("You LOST", engine.GameResult);
+                    Assert.Equal(double.Parse(credits) - 1, double.Parse(engine.GetCredits(0)));
+                }
+                engine.NextGame(0);
+                engine.Update();
+            }
+        }
+
+        [Fact]
         public void NextGameOpensBettingAgainWithTheBetKept()
         {
             engine.Bet(0, 25);
