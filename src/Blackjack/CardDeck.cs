@@ -12,6 +12,7 @@ namespace MobileGame.Blackjack
     {
         private bool[] cards;
         private Texture2D[] cardTextures;
+        private Random random = new Random();
 
         public CardDeck()
         {
@@ -74,8 +75,6 @@ namespace MobileGame.Blackjack
 
         public int DealCard()
         {
-            // A new Random is created on each call.
-            Random random = new Random();
             // Redraws until an undealt card is found, so a fully dealt deck never returns. The
             // round resets the deck only in RestartGame.
             int card = random.Next(52);
