@@ -204,9 +204,10 @@ namespace Microsoft.Xna.Framework.Graphics
         public string Name { get; private set; }
     }
 
-    public class SpriteBatch
+    public class SpriteBatch : IDisposable
     {
         private readonly GraphicsDevice graphicsDevice;
+        private bool disposed;
 
         public SpriteBatch(GraphicsDevice graphicsDevice)
         {
@@ -215,6 +216,15 @@ namespace Microsoft.Xna.Framework.Graphics
 
         public void Begin()
         {
+            if (disposed)
+            {
+                throw new ObjectDisposedException("SpriteBatch");
+            }
+        }
+
+        public void Dispose()
+        {
+            disposed = true;
         }
 
         public void End()

@@ -61,6 +61,7 @@ namespace MobileGame
         {
             // Stop the timer
             timer.Stop();
+            spriteBatch.Dispose();
             
             SharedGraphicsDeviceManager.Current.GraphicsDevice.SetSharingMode(false);
             base.OnNavigatedFrom(e);
