@@ -68,7 +68,8 @@ namespace MobileGame.Tests
             Tap("Blackjack", "25", "Ready");
             Assert.NotEqual("0", Text("txtBlScore"));
             // Unless a natural settled the round at once, the dealer's first card shows its back.
-            if (Status().Visibility == Visibility.Collapsed)
+            // The player's natural is settled in that frame, but its result shows a frame later.
+            if (Status().Visibility == Visibility.Collapsed && Text("txtBlScore") != "21")
             {
                 Assert.Contains(DealerHiddenCard, Drawn());
             }
