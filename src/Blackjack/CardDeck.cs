@@ -104,7 +104,7 @@ namespace MobileGame.Blackjack
             }
             else
             {
-                number = number += 1;
+                number += 1;
             }
             
                 return number;
