@@ -367,11 +367,8 @@ namespace MobileGame.Blackjack
                     players[i].GetPaid(false);
                     winState = WinState.Won;
                 }
-                else if (dealerTotalScore <= 21 && players[i].TotalScore > 21)
-                {
-                    players[i].Pay();
-                }
-                else if (dealerTotalScore > 21 && players[i].TotalScore > 21)
+                // A player who busts loses, whether or not the dealer busts too.
+                else if (players[i].TotalScore > 21)
                 {
                     players[i].Pay();
                 }
